@@ -1,0 +1,11 @@
+using UnityEngine;
+
+///<summary>
+/// The different types of usable joysticks.
+///</summary>
+public enum JoystickType
+{
+    Fixed,
+    Floating,
+    Dynamic
+}
