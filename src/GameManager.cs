@@ -1,6 +1,5 @@
 using UnityEngine;
 using Cinemachine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.InputSystem;
 
@@ -22,7 +21,7 @@ public class GameManager : MonoBehaviour
     private FollowPlayer FbuttonF;
 
     //手机移动控制获取
-    public VariableJoystick variableJoystick;
+    public VirtualJoystick variableJoystick;
 
     public float moveH;
     public float moveV;

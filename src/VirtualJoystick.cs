@@ -10,6 +10,8 @@ public class VirtualJoystick : MonoBehaviour, IPointerDownHandler,IPointerUpHand
     private Image bgImg;
     private Image joystickImg;
     public Vector3 inputVector;
+    public float Horizontal => inputVector.x;
+    public float Vertical => inputVector.z;
     private void Start()
     {
         bgImg = GetComponent<Image>();

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the F button on the active hero's Player-tagged object.
+/// </summary>
+public class FollowPlayer : MonoBehaviour
+{
+    private Transform player;
+
+    void Start()
+    {
+        ReFlash();
+    }
+
+    void Update()
+    {
+        transform.position = player.position;
+    }
+    /// <summary>
+    /// Finds the Player again; called after a hero switch, as only the active hero is found.
+    /// </summary>
+    public void ReFlash()
+    {
+        player = GameObject.FindGameObjectWithTag("Player").transform;
+    }
+}
