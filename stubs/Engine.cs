@@ -51,12 +51,12 @@ namespace UnityEngine
             Flush();
         }
 
-        /// <summary>A trigger contact begins or ends: both sides are told. False when one has no Collider2D.</summary>
+        /// <summary>A trigger contact begins or ends: both sides are told. False when one is inactive or has no Collider2D.</summary>
         public static bool Contact(GameObject a, GameObject b, bool begins)
         {
             var colliderA = a.GetComponent<Collider2D>();
             var colliderB = b.GetComponent<Collider2D>();
-            if (colliderA == null || colliderB == null) return false;
+            if (colliderA == null || colliderB == null || !a.activeInHierarchy || !b.activeInHierarchy) return false;
             var message = begins ? "OnTriggerEnter2D" : "OnTriggerExit2D";
             Tell(a, message, colliderB);
             Tell(b, message, colliderA);
