@@ -84,6 +84,30 @@ public class NpcDialogue : MonoBehaviour
                 TalkStart();
         }
     }
+    /// <summary>
+    /// Only the Player tag counts: entering makes this NPC the one the Talk key reaches and shows
+    /// the F button; leaving undoes it.
+    /// </summary>
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.CompareTag("Player"))
+        {
+            isEntered = true;
+            GameManager.instanceGM.TalkObj = gameObject;
+            GameManager.instanceGM.EnterNPC = true;
+            GameManager.instanceGM.ShowButtonF();
+        }
+    }
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        if (other.CompareTag("Player"))
+        {
+            isEntered = false;
+            GameManager.instanceGM.TalkObj = null;
+            GameManager.instanceGM.EnterNPC = false;
+            GameManager.instanceGM.ShowButtonFOff();
+        }
+    }
     public void TalkAfterAni()//为时间线提供回调函数
     {
         // Guard makes the timeline callback run the dialogue only once per Talk, and not at all if

@@ -17,6 +17,29 @@ public class PotControl : MonoBehaviour
     }
 
     /// <summary>
+    /// Only the Player tag counts: entering makes the pot the one the Talk key reaches and shows the
+    /// F button; leaving undoes it.
+    /// </summary>
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.CompareTag("Player"))
+        {
+            isEntered = true;
+            GameManager.instanceGM.TalkObj = gameObject;
+            GameManager.instanceGM.ShowButtonF();
+        }
+    }
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        if (other.CompareTag("Player"))
+        {
+            isEntered = false;
+            GameManager.instanceGM.TalkObj = null;
+            GameManager.instanceGM.ShowButtonFOff();
+        }
+    }
+
+    /// <summary>
     /// Name matches the Talk message GameManager.TalkOn sends; opens the cook UI and hides the F
     /// prompt.
     /// </summary>

@@ -298,6 +298,7 @@ public class UIManage : MonoBehaviour
                 cookResultID = null;
                 RefrashhCookMenu2();
                 showCoItemList.Clear();
+                break;
             }
         }
 
