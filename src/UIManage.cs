@@ -281,6 +281,7 @@ public class UIManage : MonoBehaviour
                 cookResult = cookBook.itemList[i];
                 // On a match the pot is emptied.
                 cookPot = new string[0];
+                _list.Clear();
                 showCoItemList =new List<Item>();
                 // Only the result is drawn into the pot grid; the list is then cleared so the next
                 // ingredients start fresh while the drawn slot stays.

@@ -260,11 +260,11 @@ public class JobTests
     }
 
     [Fact]
-    public void Cook_FirstRecipeWithoutErrorAndWrongOrderFindsNothing()
+    public void Cook_FirstRecipeTwiceWithoutErrorAndWrongOrderFindsNothing()
     {
         OpenCook();
-        Play("click Canvas/CookMenu/CookGrid/0 AddToPot", "click UIManage Cook");
-        Assert.Equal("ApplePie", UI.cookBag.itemList.Single().itemName);
+        Play("click Canvas/CookMenu/CookGrid/0 AddToPot", "click UIManage Cook", "click Canvas/CookMenu/CookGrid/0 AddToPot", "click UIManage Cook");
+        Assert.Equal(("ApplePie", 2), (UI.cookBag.itemList.Single().itemName, UI.cookBag.itemList[0].itemHeld));
         Assert.Empty(Debug.errors);
         GameScene.Load();
         OpenCook();
