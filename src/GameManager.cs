@@ -153,13 +153,14 @@ public class GameManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Toggle: a second call closes the bag and gives control back.
+    /// Toggle: a second call closes the bag and gives control back, unless another menu or a
+    /// dialogue is still open.
     /// </summary>
     public void Bag()
     {
         bagIsOpened = !bagIsOpened;
         bag.SetActive(bagIsOpened);
-        canControl = !bagIsOpened;
+        canControl = !bagIsOpened && !cookMenuIsOpened && !charaterMenuisOpen && !DialogueManager.instance.dialogueBox.activeInHierarchy;
         UIManage.RefrashhItem();
     }
     /// <summary>

@@ -269,6 +269,12 @@ public class UIManage : MonoBehaviour
     {
         // The recipe key is the pot IDs joined in the order they were added, e.g. "A" then "B"
         // gives "AB"; a recipe matches when its FoodID contains the key, so order matters.
+        // An empty pot cooks nothing, as the empty key is contained in every FoodID.
+        if (cookPot.Length == 0)
+        {
+            return;
+        }
+        cookResultID = "";
         for (int i = 0; i < cookPot.Length; i++)
         {
             cookResultID += cookPot[i];

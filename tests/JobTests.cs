@@ -260,10 +260,10 @@ public class JobTests
     }
 
     [Fact]
-    public void Cook_FirstRecipeTwiceWithoutErrorAndWrongOrderFindsNothing()
+    public void Cook_FirstRecipeTwiceWithoutErrorEmptyPotAndWrongOrderFindNothing()
     {
         OpenCook();
-        Play("click Canvas/CookMenu/CookGrid/0 AddToPot", "click UIManage Cook", "click Canvas/CookMenu/CookGrid/0 AddToPot", "click UIManage Cook");
+        Play("click UIManage Cook", "click Canvas/CookMenu/CookGrid/0 AddToPot", "click UIManage Cook", "click UIManage Cook", "click Canvas/CookMenu/CookGrid/0 AddToPot", "click UIManage Cook");
         Assert.Equal(("ApplePie", 2), (UI.cookBag.itemList.Single().itemName, UI.cookBag.itemList[0].itemHeld));
         Assert.Empty(Debug.errors);
         GameScene.Load();
