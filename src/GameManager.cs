@@ -161,7 +161,7 @@ public class GameManager : MonoBehaviour
         bagIsOpened = !bagIsOpened;
         bag.SetActive(bagIsOpened);
         canControl = !bagIsOpened && !cookMenuIsOpened && !charaterMenuisOpen && !DialogueManager.instance.dialogueBox.activeInHierarchy;
-        UIManage.RefrashhItem();
+        UIManage.RefreshItem();
     }
     /// <summary>
     /// Same toggle pattern as Bag, for the cook menu.
@@ -171,7 +171,7 @@ public class GameManager : MonoBehaviour
         cookMenuIsOpened = !cookMenuIsOpened;
         cookMenu.SetActive(cookMenuIsOpened);
         canControl = !cookMenuIsOpened;
-        UIManage.RefrashhCookMenu();
+        UIManage.RefreshCookMenu();
     }
 
 

@@ -96,8 +96,8 @@ public class UIManage : MonoBehaviour
     /// </summary>
     public void OnEnable()
     {
-        RefrashhItem();
-        RefrashhCookMenu();
+        RefreshItem();
+        RefreshCookMenu();
         instanceUI.itemInfo.text = "";
         instanceUI.itemN.text = "";
         useButton.enabled = false;
@@ -124,7 +124,7 @@ public class UIManage : MonoBehaviour
         newItem.slotNumber.text = item.itemHeld.ToString();
         newItem.slotID = item.cookID;
     }
-    public static  void RefrashhItem()
+    public static  void RefreshItem()
     {
         // Exactly one branch runs, chosen by ActiveBag; each clears the shared slotGrid and fills
         // it from its own bag.
@@ -184,21 +184,21 @@ public class UIManage : MonoBehaviour
     public void BagTurntoWeaponBag()
     {
        instanceUI.ActiveBag=BagType.weapon;
-        RefrashhItem();
+        RefreshItem();
 
     }
     public void BagTurntoItemBag()
     {
         instanceUI.ActiveBag = BagType.item;
-        RefrashhItem();
+        RefreshItem();
     }
     public void BagTurntoCookBag()
     {
         instanceUI.ActiveBag = BagType.cook;
-        RefrashhItem();
+        RefreshItem();
     }
     //------烹饪物品刷新菜单--------
-    public static void RefrashhCookMenu()
+    public static void RefreshCookMenu()
     {
         for (int i = 0; i < instanceUI.CookslotGrid.transform.childCount; i++)
         {
@@ -236,11 +236,11 @@ public class UIManage : MonoBehaviour
             instanceUI.cookPot = instanceUI._list.ToArray();
             instanceUI.showCoItemList.Add(newitem);
         }
-        RefrashhCookMenu2();
+        RefreshCookMenu2();
     }
     
     //------烹饪物品刷新菜单--------
-    public static void RefrashhCookMenu2()
+    public static void RefreshCookMenu2()
     {
         for (int i = 0; i < instanceUI.CookslotGrid2.transform.childCount; i++)
         {
@@ -303,7 +303,7 @@ public class UIManage : MonoBehaviour
                     cookResult.itemHeld += 1;
                 }
                 cookResultID = null;
-                RefrashhCookMenu2();
+                RefreshCookMenu2();
                 showCoItemList.Clear();
                 break;
             }
