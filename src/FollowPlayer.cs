@@ -9,7 +9,7 @@ public class FollowPlayer : MonoBehaviour
 
     void Start()
     {
-        ReFlash();
+        Refresh();
     }
 
     void Update()
@@ -19,7 +19,7 @@ public class FollowPlayer : MonoBehaviour
     /// <summary>
     /// Finds the Player again; called after a hero switch, as only the active hero is found.
     /// </summary>
-    public void ReFlash()
+    public void Refresh()
     {
         player = GameObject.FindGameObjectWithTag("Player").transform;
     }

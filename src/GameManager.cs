@@ -18,7 +18,7 @@ public class GameManager : MonoBehaviour
     //FButton
     public GameObject ButtonF;
     public Button FButton;
-    private FollowPlayer FbuttonF;
+    private FollowPlayer buttonFFollow;
 
     //手机移动控制获取
     public VirtualJoystick variableJoystick;
@@ -120,7 +120,7 @@ public class GameManager : MonoBehaviour
         charaterMenu.SetActive(false);
         ButtonF.SetActive(false);
         FButton = ButtonF.GetComponentInChildren<Button>();
-        FbuttonF = ButtonF.GetComponent<FollowPlayer>();
+        buttonFFollow = ButtonF.GetComponent<FollowPlayer>();
         Charater = GameObject.FindGameObjectWithTag("PlayerParent");
 
 
@@ -188,7 +188,7 @@ public class GameManager : MonoBehaviour
             Yin.SetActive(true);
             Anbo.SetActive(false);
             Camera.Follow = Yin.transform;
-            FbuttonF.ReFlash();
+            buttonFFollow.Refresh();
             Charater = GameObject.FindGameObjectWithTag("PlayerParent");
 
         }
@@ -202,7 +202,7 @@ public class GameManager : MonoBehaviour
             Anbo.SetActive(true);
             Yin.SetActive(false);
             Camera.Follow = Anbo.transform;
-            FbuttonF.ReFlash();
+            buttonFFollow.Refresh();
             Charater = GameObject.FindGameObjectWithTag("PlayerParent");
         }
 
