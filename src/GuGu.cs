@@ -7,7 +7,7 @@ public class GuGu : MonoBehaviour
 {
     public GameObject goods;
     [SerializeField] private Transform player;
-    private float behurted;
+    private float damageTaken;
 
 
 
@@ -61,7 +61,7 @@ public class GuGu : MonoBehaviour
 
         // Damage is read from the first Weapon-tagged object found, not necessarily the one that
         // hit.
-        behurted = GameObject.FindGameObjectWithTag("Weapon").gameObject.GetComponent<weaponControl>().weaponDamage;
+        damageTaken = GameObject.FindGameObjectWithTag("Weapon").GetComponent<weaponControl>().weaponDamage;
         HurtShader();
         // Destroy is deferred to the end of the frame, so the drop is spawned before the object
         // goes.

@@ -105,10 +105,10 @@ public class UIManage : MonoBehaviour
         地名提示.SetActive(false);
     }
     //Item刷新一次物品。
-    public static void UpdateItemInfo(string itemNa,  string itemDescription,bool itemCanuse)
+    public static void UpdateItemInfo(string itemName,  string itemDescription,bool itemCanuse)
     {
         instanceUI.itemInfo.text = itemDescription;
-        instanceUI.itemN.text = itemNa;
+        instanceUI.itemN.text = itemName;
         instanceUI.useButton.enabled = itemCanuse; 
 
 
@@ -321,10 +321,10 @@ public class UIManage : MonoBehaviour
 
         }
     }
-    public static void ShowGetReturnPool(ShowGetUI showGetPrefabs)
+    public static void ShowGetReturnPool(ShowGetUI showGetUI)
     {
-        showGetPrefabs.showGetSelf.SetActive(false);
-        instanceUI.showGet.Enqueue(showGetPrefabs);
+        showGetUI.showGetSelf.SetActive(false);
+        instanceUI.showGet.Enqueue(showGetUI);
     }
     public static void ShowGet(Item item)
     {
@@ -332,10 +332,10 @@ public class UIManage : MonoBehaviour
         instanceUI.audioSource.PlayOneShot(instanceUI.pressClip);
         // Dequeue throws on an empty queue, so at most five panels can show until BackToPool
         // returns them.
-        ShowGetUI showGetPrefab = instanceUI.showGet.Dequeue();
+        ShowGetUI showGetUI = instanceUI.showGet.Dequeue();
         
-        showGetPrefab.showGetText.text = item.itemName;
-        showGetPrefab.showGetSelf.SetActive(true);
+        showGetUI.showGetText.text = item.itemName;
+        showGetUI.showGetSelf.SetActive(true);
     }
     public static void ShowAreaName(string areaName)
     {
