@@ -62,7 +62,7 @@ public class playercontrol : MonoBehaviour
 
     private void Stop()//停止动画
     {
-        rb.velocity = new Vector2(0, 0);
+        rb.velocity = Vector2.zero;
         aniPlayer.SetBool("isMoving", false);
     }
     public void Attack()//向武器控制脚本消息通知 执行攻击

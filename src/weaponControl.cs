@@ -45,7 +45,7 @@ public class weaponControl : MonoBehaviour
             last_faceV = GameManager.instanceGM.move.y;
         }
         // Atan2(x, -y) in degrees: input (0,-1) gives 0, (1,0) gives 90, (0,1) gives 180.
-        float face = Mathf.Atan2(last_faceH, -(last_faceV)) * (180 / Mathf.PI);//计算角度转换
+        float face = Mathf.Atan2(last_faceH, -(last_faceV)) * Mathf.Rad2Deg;//计算角度转换
         transform.rotation = Quaternion.Euler(0, 0, face);//执行转换
     }
     public void Attack()//权值武器攻击脚本 由大剑的消息触发
